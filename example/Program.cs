@@ -16,8 +16,15 @@ namespace GIFDecoderSample.Example
         {
             // The file is opened and decoded as Select_Click does.
             Stream s = File.OpenRead(args[0]);
-            GifImage gif = GIFDecoder.Decode(s);
-            s.Close();
+            GifImage gif;
+            try
+            {
+                gif = GIFDecoder.Decode(s);
+            }
+            finally
+            {
+                s.Close();
+            }
             for (int i = 0; i < gif.Frames.Count; i++)
             {
                 WriteableBitmap image = gif.Frames[i].Image;

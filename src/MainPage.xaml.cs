@@ -30,41 +30,45 @@ namespace GIFDecoderSample
             if (!d.ShowDialog().GetValueOrDefault())
                 return;
 
-            // The stream is only closed at the end of the method, so it stays open if decoding
-            // throws.
+            // The stream is closed in the finally block, so it is closed even if decoding throws.
             Stream s = d.File.OpenRead();
-            // reset animation speed to 100 ms...
-            slider.Value = 100;
-            // decode the GIF...
-            _gif = GIFDecoder.Decode(s);
-            // Render all the frames in the StackPanel using the Image Control...
-            imgs.Children.Clear();
-            animated.Children.Clear();
-            // Stop any running animation first, so the timer never ticks against frames from the
-            // previous file while the new one is shown.
-            if (_dt != null)
-                _dt.Stop();
-            for(int i=0; i < _gif.Frames.Count; i++)
+            try
             {
-                Image frame = new Image();
-                frame.Stretch = System.Windows.Media.Stretch.None;
-                frame.VerticalAlignment = System.Windows.VerticalAlignment.Top;
-                frame.Source = _gif.Frames[i].Image;
-                imgs.Children.Add(frame);
+                // reset animation speed to 100 ms...
+                slider.Value = 100;
+                // decode the GIF...
+                _gif = GIFDecoder.Decode(s);
+                // Render all the frames in the StackPanel using the Image Control...
+                imgs.Children.Clear();
+                animated.Children.Clear();
+                // Stop any running animation first, so the timer never ticks against frames from the
+                // previous file while the new one is shown.
+                if (_dt != null)
+                    _dt.Stop();
+                for(int i=0; i < _gif.Frames.Count; i++)
+                {
+                    Image frame = new Image();
+                    frame.Stretch = System.Windows.Media.Stretch.None;
+                    frame.VerticalAlignment = System.Windows.VerticalAlignment.Top;
+                    frame.Source = _gif.Frames[i].Image;
+                    imgs.Children.Add(frame);
+                }
+                // if we have more than one frame, turn on the animation button and slider...
+                if (_gif.Frames.Count > 1)
+                {
+                    anim.IsEnabled = true;
+                    slider.IsEnabled = true;
+                }
+                else
+                {
+                    anim.IsEnabled = false;
+                    slider.IsEnabled = false;
+                }
             }
-            // if we have more than one frame, turn on the animation button and slider...
-            if (_gif.Frames.Count > 1)
+            finally
             {
-                anim.IsEnabled = true;
-                slider.IsEnabled = true;
+                s.Close();
             }
-            else
-            {
-                anim.IsEnabled = false;
-                slider.IsEnabled = false;
-            }
-            
-            s.Close();
         }
 
         private void Animate_Click(object sender, RoutedEventArgs e)
